@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace createLibHeaderFile
+{
+    public partial class App : Application
+    {
+    }
+}
