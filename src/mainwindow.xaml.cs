@@ -57,7 +57,7 @@ namespace createLibHeaderFile
                         // This is a substring test, not a suffix test. With the default "d" the
                         // token is "d.lib", so both "foo_d.lib" and "food.lib" count as debug and
                         // leave the release list.
-                        if (current.Value.IndexOf(debug) >= 0)
+                        if (current.Value.IndexOf(debug, StringComparison.OrdinalIgnoreCase) >= 0)
                         {
                             var tmp = current;
                             // Removing a node clears its Next link, so the walk must step forward
@@ -151,7 +151,7 @@ namespace createLibHeaderFile
             foreach (var item in lstr)
             {
                 var str = item;
-                if(str.IndexOf(debug) >= 0)
+                if(str.IndexOf(debug, StringComparison.OrdinalIgnoreCase) >= 0)
                 {
                     DebugListBox.Items.Add(new ListBoxItem { Content = str });
                 }
@@ -169,8 +169,10 @@ namespace createLibHeaderFile
             if (list != null && list.SelectedItem != null)
             {
                 // A drag starts only when the list already has a selection. The dragged object is
-                // that ListBoxItem itself, which Drop reads back by type.
-                DragDrop.DoDragDrop(list, list.SelectedItem, DragDropEffects.Move);
+                // the ListBoxItem under the mouse, which the selection has not reached yet; Drop
+                // reads it back by type.
+                var item = ItemsControl.ContainerFromElement(list, e.OriginalSource as DependencyObject) as ListBoxItem;
+                if (item != null) DragDrop.DoDragDrop(list, item, DragDropEffects.Move);
             }
         }
         private void ListBox_Drop(object sender, DragEventArgs e)
@@ -209,8 +211,8 @@ namespace createLibHeaderFile
 
             // The false argument overwrites any existing header. Encoding.GetEncoding("utf-8")
             // writes a byte order mark at the start of the file.
-            StreamWriter swr = new StreamWriter(folderNmae + @"\releaseLib.h", false, Encoding.GetEncoding("utf-8"));
-            StreamWriter swd = new StreamWriter(folderNmae + @"\debugLib.h", false, Encoding.GetEncoding("utf-8"));
+            using StreamWriter swr = new StreamWriter(folderNmae + @"\releaseLib.h", false, Encoding.GetEncoding("utf-8"));
+            using StreamWriter swd = new StreamWriter(folderNmae + @"\debugLib.h", false, Encoding.GetEncoding("utf-8"));
             swr.WriteLine("#pragma once");
             swd.WriteLine("#pragma once");
             foreach (ListBoxItem item in ReleaseListBox.Items)
