@@ -15,7 +15,7 @@ namespace createLibHeaderFile
     public partial class MainWindow : Window
     {
 
-        string folderNmae = "";
+        string folderName = "";
         public MainWindow()
         {
             InitializeComponent();
@@ -29,14 +29,14 @@ namespace createLibHeaderFile
             dialog.IsFolderPicker = true;
             if (dialog.ShowDialog() == Microsoft.WindowsAPICodePack.Dialogs.CommonFileDialogResult.Ok)
             {
-                folderNmae = dialog.FileName;
+                folderName = dialog.FileName;
                 string debug = debugOptionNameTextBox.Text;
                 debug += ".lib";
-                string[] allLibFile = Directory.GetFiles(folderNmae, "*.lib", SearchOption.TopDirectoryOnly);
+                string[] allLibFile = Directory.GetFiles(folderName, "*.lib", SearchOption.TopDirectoryOnly);
                 // This uses the same "<suffix>.lib" token as the filter below. Every file listed
                 // here also appears in allLibFile, and the loop below strips it back out of the
                 // release list.
-                string[] debugLibFile = Directory.GetFiles(folderNmae, @"*" + debug, SearchOption.TopDirectoryOnly);
+                string[] debugLibFile = Directory.GetFiles(folderName, @"*" + debug, SearchOption.TopDirectoryOnly);
                 if (allLibFile.Any())
                 {
                     var iteratorCounter = 0;
@@ -201,9 +201,9 @@ namespace createLibHeaderFile
 
         private void MakeButton_Click(object sender, RoutedEventArgs e)
         {
-            // folderNmae is set only when the folder dialog returns OK, so an empty value means no
+            // folderName is set only when the folder dialog returns OK, so an empty value means no
             // folder was chosen.
-            if (folderNmae == "")
+            if (folderName == "")
             {
                 MessageBox.Show("フォルダを選択してから押してください");
                 return;
@@ -211,8 +211,8 @@ namespace createLibHeaderFile
 
             // The false argument overwrites any existing header. Encoding.GetEncoding("utf-8")
             // writes a byte order mark at the start of the file.
-            using StreamWriter swr = new StreamWriter(folderNmae + @"\releaseLib.h", false, Encoding.GetEncoding("utf-8"));
-            using StreamWriter swd = new StreamWriter(folderNmae + @"\debugLib.h", false, Encoding.GetEncoding("utf-8"));
+            using StreamWriter swr = new StreamWriter(folderName + @"\releaseLib.h", false, Encoding.GetEncoding("utf-8"));
+            using StreamWriter swd = new StreamWriter(folderName + @"\debugLib.h", false, Encoding.GetEncoding("utf-8"));
             swr.WriteLine("#pragma once");
             swd.WriteLine("#pragma once");
             foreach (ListBoxItem item in ReleaseListBox.Items)
@@ -228,7 +228,7 @@ namespace createLibHeaderFile
             
             swr.Close();
             swd.Close();
-            MessageBox.Show(folderNmae + "に書きだしました");
+            MessageBox.Show(folderName + "に書きだしました");
         }
 
         private void ClearButton_Click(object sender, RoutedEventArgs e)
