@@ -251,21 +251,21 @@ namespace createLibHeaderFile
 
         private void ClearSelected_Click(object sender, RoutedEventArgs e)
         {
-            ListBox selectedItem;
+            ListBox selectedList;
             // When both lists have a selection, the release list wins. Each click removes one
             // item.
             if (ReleaseListBox.SelectedItem != null)
             {
-                selectedItem = ReleaseListBox;
+                selectedList = ReleaseListBox;
             }
             else if (DebugListBox.SelectedItem != null)
             {
-                selectedItem = DebugListBox;
+                selectedList = DebugListBox;
             }else
             {
                 return;
             }
-            selectedItem.Items.Remove(selectedItem.SelectedItem);
+            selectedList.Items.Remove(selectedList.SelectedItem);
         }
     }
 }
