@@ -150,14 +150,13 @@ namespace createLibHeaderFile
             debug += ".lib";
             foreach (var item in lstr)
             {
-                var str = item;
-                if(str.IndexOf(debug, StringComparison.OrdinalIgnoreCase) >= 0)
+                if(item.IndexOf(debug, StringComparison.OrdinalIgnoreCase) >= 0)
                 {
-                    DebugListBox.Items.Add(new ListBoxItem { Content = str });
+                    DebugListBox.Items.Add(new ListBoxItem { Content = item });
                 }
                 else
                 {
-                    ReleaseListBox.Items.Add(new ListBoxItem { Content = str });
+                    ReleaseListBox.Items.Add(new ListBoxItem { Content = item });
                 }
             }
         }
